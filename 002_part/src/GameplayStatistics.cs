@@ -151,8 +151,33 @@ public class GameplayStatistics
 	}
 
 
+	/// <summary>
+	/// At game over: the lifetime achievements reached so far, and the high score. highScore starts
+	/// at 100 and only a longer run raises it, so like survivedFor this compares above the amount.
+	/// </summary>
 	public static void checkForAchievements () 
 	{
+		report( highScore > Survival1Amount, Survival1Key );
+		report( highScore > Survival2Amount, Survival2Key );
+		report( highScore > Survival3Amount, Survival3Key );
+		report( highScore > Survival4Amount, Survival4Key );
+		report( highScore > Survival5Amount, Survival5Key );
+		if ( highScore > Survival1Amount ) Social.ReportScore( (long)highScore, SurvivalHighScoreKey, null );
+		
+		report( asteroidsDeflected >= AvoidNoviceAmount, AvoidNoviceKey );
+		report( asteroidsDeflected >= AvoidAdeptAmount, AvoidAdeptKey );
+		report( asteroidsDeflected >= AvoidMasterAmount, AvoidMasterKey );
+		report( asteroidsDestroyed >= DestroyNoviceAmount, DestroyNoviceKey );
+		report( asteroidsDestroyed >= DestroyAdeptAmount, DestroyAdeptKey );
+		report( asteroidsDestroyed >= DestroyMasterAmount, DestroyMasterKey );
+		report( shieldsUsed >= TotalShieldNoviceAmount, TotalShieldNoviceKey );
+		report( blackHolesUsed >= TotalBlackHoleNoviceAmount, TotalBlackHoleNoviceKey );
+		report( totalTimePlayed >= TotalPlayTimeNoviceAmount, TotalPlayTimeNoviceKey );
+	}
+	
+	private static void report ( bool reached, string key )
+	{
+		if ( reached ) Social.ReportProgress( key, 100.0, null );
 	}
 	
 	
@@ -177,12 +202,30 @@ public class GameplayStatistics
 	}
 
 	public static void credits (){
+		report( true, CreditsKey );
 	}
 
+	/// <summary>
+	/// Every frame of play. Each achievement here is reported once a run: HighPopulation on
+	/// reaching its amount, Regenesis on coming back to RecoveredAmount after falling below
+	/// NearlyDeadAmount.
+	/// </summary>
 	public static void population (float pop){
+		if ( !HighPopulationReached && pop >= HighPopulationAmount ) {
+			HighPopulationReached = true;
+			report( true, HighPopulationKey );
+		}
+		if ( pop < NearlyDeadAmount ) NearlyDeadReached = true;
+		if ( NearlyDeadReached && !RecoveredReached && pop >= RecoveredAmount ) {
+			RecoveredReached = true;
+			report( true, RegenesisKey );
+		}
 	}
 
 	public static void shieldDied (int roidsKilled ){
+		report( roidsKilled >= ShieldNoviceAmount, ShieldNoviceKey );
+		report( roidsKilled >= ShieldAdeptAmount, ShieldAdeptKey );
+		report( roidsKilled >= ShieldMasterAmount, ShieldMasterKey );
 	}
 
 	public static void flamingAsteroidDied (int roidsKilled ){

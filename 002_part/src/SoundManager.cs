@@ -217,7 +217,7 @@ public class SoundManager
 
 	public virtual void vibrate(){
 
-		if (playVibrate) {}
+		if (playVibrate) iPhoneUtils.Vibrate();
 	}
 	  	
 

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// The save strings' encoding: each character is XORed with the key in turn and written as four
+/// hex digits, so the result holds only 0-9 and a-f, and dehash gives back the original exactly.
+/// </summary>
+[System.Serializable]
+public class Serialise
+{
+	private static string key = "impact";
+
+	public static string hash (string s)
+	{
+		System.Text.StringBuilder ret = new System.Text.StringBuilder();
+		for (int i = 0; i < s.Length; i++)
+			ret.Append( ((int)XOR.xor( s[i], key[i % key.Length] )).ToString("x4") );
+		return ret.ToString();
+	}
+
+	public static string dehash (string s)
+	{
+		System.Text.StringBuilder ret = new System.Text.StringBuilder();
+		for (int i = 0; i < s.Length / 4; i++)
+			ret.Append( XOR.xor( (char)System.Convert.ToInt32( s.Substring(i * 4, 4), 16 ), key[i % key.Length] ) );
+		return ret.ToString();
+	}
+
+	/// <summary>
+	/// Commas only: the saves join their fields with ':', '@' and '|'.
+	/// </summary>
+	public static string Vector3ToString (Vector3 v)
+	{
+		return v.x + "," + v.y + "," + v.z;
+	}
+
+	public static Vector3 Vector3FromString (string s)
+	{
+		string[] parts = s.Split(","[0]);
+		return new Vector3( float.Parse(parts[0]), float.Parse(parts[1]), float.Parse(parts[2]) );
+	}
+}

@@ -217,7 +217,8 @@ namespace UnityEngine
 			touches = frameTouches;
 			Drawn.Clear();
 			foreach (MonoBehaviour b in Behaviours()) if (started.Add(b)) Call(b, "Start");
-			Physics.Step(Time.deltaTime);
+			// At the time scale that Start may just have set, as the fixed step is.
+			Physics.Step(seconds * Time.timeScale);
 			foreach (MonoBehaviour b in Behaviours()) if (b && started.Contains(b)) Call(b, "Update");
 			foreach (Routine r in routines.ToList())
 			{

@@ -40,8 +40,10 @@ public class WorldTests
 		Assert.True(s.Printed("+ Shield at"));
 		Assert.True(s.Printed("AudioSource.Play: SoundFX/shield"));
 		Assert.Equal(1, GameplayStatistics.shieldsUsed);
+		((Shield)Object.FindObjectsOfType(typeof(Shield))[0]).asteroidsDestroyed = 5;
 		s.Run(8);
 		Assert.Contains(s.Output, l => l.EndsWith("- Shield"));
+		Assert.True(s.Printed("Social.ReportProgress: 184704 100"));
 	}
 
 	[Fact]

@@ -78,7 +78,7 @@ public static class Scenes
 		spaceObject.objectType = type;
 		spaceObject.baseSpeed = 12;
 		spaceObject.meshes = new[] { new Mesh(), new Mesh() };
-		spaceObject.damagePerSize = 0.15f;
+		spaceObject.damagePerSize = 0.11f;
 		spaceObject.planetGravityStrength = 20;
 		spaceObject.blackHoleGravityStrength = 3000;
 		spaceObject.constrainToPlane = true;

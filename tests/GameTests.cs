@@ -58,7 +58,7 @@ public class GameTests
 		Session s = Play.Start("Impact", Play.TempPrefs());
 		s.Tap(3, 470, 310);
 		s.Tap(4, 240, 160);
-		s.Run(100);
+		s.Run(125);
 		Assert.True(s.Printed("startCameraTransition(ToGameOverFromPlaying)"));
 		Assert.True(s.Printed("+ EarthExplosion"));
 		Assert.Matches(@"GAME OVER \| YOU SURVIVED \d+ YEARS \| \[RESTART\] \| \[MENU\]$", Play.Drawn);

@@ -7,21 +7,21 @@ using Xunit;
 public class ServiceTests
 {
 	[Fact]
-	public void OnlyARunPastTheHighScoreReportsSurvivalAndTheLeaderboard()
+	public void ARunPastTheHighScoreReportsSurvivalAndTheLeaderboardAndAnEarlyEndNeither()
 	{
 		Session s = Play.Start("Impact");
-		s.Run(95);
+		s.Run(125);
+		Assert.True(s.Printed("Social.ReportProgress: 184644 100"));
+		Assert.False(s.Printed("Social.ReportProgress: 177794"));
+		Assert.Matches(@"Social.ReportScore: 1\d\d to 258583", string.Join("\n", s.Output));
+
+		s = Play.Start("Impact");
+		s.Run(20);
+		Play.Game.damagePlanet(11);
+		s.Run(1);
 		Assert.True(s.Printed("startCameraTransition(ToGameOverFromPlaying)"));
 		Assert.False(s.Printed("Social.ReportProgress: 184644"));
 		Assert.False(s.Printed("Social.ReportScore"));
-
-		s = Play.Start("Impact");
-		foreach (SpaceObject prefab in new[] { Play.Game.asteroid, Play.Game.flamingAsteroid, Play.Game.iceAsteroid }) prefab.damagePerSize = 0;
-		s.Run(125);
-		Play.Game.damagePlanet(11);
-		Assert.Contains("Social.ReportProgress: 184644 100", Engine.Events);
-		Assert.DoesNotContain("Social.ReportProgress: 177794 100", Engine.Events);
-		Assert.Contains("Social.ReportScore: 123 to 258583", Engine.Events);
 	}
 
 	[Fact]

@@ -73,7 +73,7 @@ public class WorldTests
 		s.Run(2);
 		Spawn(SpaceObject.BASIC_ASTEROID, new Vector3(2.5f, 0, 0), 4);
 		s.Run(Session.FrameTime);
-		Assert.Contains("POPULATION: 9.4 BILLION", Play.Drawn);
+		Assert.Contains("POPULATION: 9.6 BILLION", Play.Drawn);
 		Assert.Equal(1, GameplayStatistics.asteroidsDestroyed);
 
 		Spawn(SpaceObject.BASIC_ASTEROID, new Vector3(5, 0, -8.5f), 3);
@@ -86,7 +86,7 @@ public class WorldTests
 		Assert.True(blocked.isDestroyed());
 		Assert.Equal(1, shield.asteroidsDestroyed);
 		Assert.Equal(2, GameplayStatistics.asteroidsDestroyed);
-		Assert.Contains("POPULATION: 9.4 BILLION", Play.Drawn);
+		Assert.Contains("POPULATION: 9.6 BILLION", Play.Drawn);
 	}
 
 	private static SpaceObject Spawn(int type, Vector3 at, float size)

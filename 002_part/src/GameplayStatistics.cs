@@ -153,7 +153,8 @@ public class GameplayStatistics
 
 	/// <summary>
 	/// At game over: the lifetime achievements reached so far, and the high score. highScore starts
-	/// at 100 and only a longer run raises it, so like survivedFor this compares above the amount.
+	/// at 100 and only a longer run raises it, so like survivedFor the survival checks compare above
+	/// the amount, and the leaderboard gets the high score once a run has set one.
 	/// </summary>
 	public static void checkForAchievements () 
 	{

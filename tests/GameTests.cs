@@ -73,6 +73,7 @@ public class GameTests
 	[Fact]
 	public void QuittingMidGameSavesItAndTheNextStartResumesItOnce()
 	{
+		Play.DecimalComma();
 		string prefs = Play.TempPrefs();
 		Session s = Play.Start("Impact", prefs);
 		s.Tap(30, 300, 200, 1);
@@ -98,14 +99,18 @@ public class GameTests
 		Assert.DoesNotContain("HIGH SCORE!", Play.Drawn);
 
 		string prefs = Play.TempPrefs();
+		Play.DecimalComma();
 		Play.Start("Impact", prefs);
-		GameplayStatistics.highScore = 10;
+		GameplayStatistics.highScore = 10.5f;
+		GameplayStatistics.totalTimePlayed = 20.25f;
 		GameplayStatistics.blackHolesUsed = 7;
 		GameplayStatistics.saveToPrefs();
 		PlayerPrefs.Save();
 
 		Session s = Play.Start("Impact", prefs);
 		Assert.Equal(7, GameplayStatistics.blackHolesUsed);
+		Assert.Equal(10.5f, GameplayStatistics.highScore);
+		Assert.Equal(20.25f, GameplayStatistics.totalTimePlayed);
 		s.Run(13);
 		Assert.True(s.Printed("HIGH SCORE!"));
 		Assert.True(s.Printed("AudioSource.Play: SoundFX/highscore2"));

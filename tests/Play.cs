@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -29,6 +30,16 @@ static class Play
 		string path = Path.GetTempFileName();
 		File.Delete(path);
 		return path;
+	}
+
+	/// <summary>
+	/// A device whose locale writes decimals with a comma, for the rest of the test.
+	/// </summary>
+	public static void DecimalComma()
+	{
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		CultureInfo.CurrentCulture = comma;
 	}
 
 	public static string Drawn { get { return string.Join(" | ", Engine.Drawn); } }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -112,8 +113,8 @@ public class GameplayStatistics
 	                 shieldsUsed+","+
 	                 asteroidsDestroyed+","+
 	                 asteroidsDeflected+","+
-	                 totalTimePlayed+","+
-	                 highScore );
+	                 totalTimePlayed.ToString(CultureInfo.InvariantCulture)+","+
+	                 highScore.ToString(CultureInfo.InvariantCulture) );
 	}
 
 	public static void deserialise (string s)
@@ -131,8 +132,8 @@ public class GameplayStatistics
 					shieldsUsed = 			int.Parse( vals[1] );
 					asteroidsDestroyed = 	int.Parse( vals[2] );
 					asteroidsDeflected = 	int.Parse( vals[3] );
-					totalTimePlayed = 		float.Parse( vals[4] );
-					highScore = 			float.Parse( vals[5] );
+					totalTimePlayed = 		float.Parse( vals[4], CultureInfo.InvariantCulture );
+					highScore = 			float.Parse( vals[5], CultureInfo.InvariantCulture );
 					break;
 		}
 	}

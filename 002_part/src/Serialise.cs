@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -26,16 +27,17 @@ public class Serialise
 	}
 
 	/// <summary>
-	/// Commas only: the saves join their fields with ':', '@' and '|'.
+	/// Commas only: the saves join their fields with ':', '@' and '|'. The numbers are written with a
+	/// '.' whatever the device's locale, so a decimal comma can't split them.
 	/// </summary>
 	public static string Vector3ToString (Vector3 v)
 	{
-		return v.x + "," + v.y + "," + v.z;
+		return v.x.ToString(CultureInfo.InvariantCulture) + "," + v.y.ToString(CultureInfo.InvariantCulture) + "," + v.z.ToString(CultureInfo.InvariantCulture);
 	}
 
 	public static Vector3 Vector3FromString (string s)
 	{
 		string[] parts = s.Split(","[0]);
-		return new Vector3( float.Parse(parts[0]), float.Parse(parts[1]), float.Parse(parts[2]) );
+		return new Vector3( float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture) );
 	}
 }

@@ -56,6 +56,17 @@ namespace UnityEngine
 
 	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 
+	/// <summary>
+	/// The loop calls OnGUI once a frame, as that frame's repaint.
+	/// </summary>
+	public class Event
+	{
+		public static Event current = new Event();
+		public EventType type = EventType.Repaint;
+	}
+
+	public enum EventType { Layout, Repaint }
+
 	public class GUIText : Component { }
 
 	/// <summary>

@@ -706,7 +706,8 @@ public class GameController : MonoBehaviour {
 				SoundManager.getInstance().playSFXClip(SoundManager.HIGHSCORE, 1.2f, 0.25f, gameObject);
 				hadHighScore = true;
 			}
-			highScoreFlashTimer += Time.deltaTime;
+			// OnGUI runs for layout and input as well, so the timer moves only on the repaint.
+			if(Event.current.type == EventType.Repaint) highScoreFlashTimer += Time.deltaTime;
 			// Flashes with a 0.5 s period for the first 3 s, then stays lit. The timer uses scaled
 			// time, so it freezes while paused.
 			if(highScoreFlashTimer > 3 || Mathf.PingPong(highScoreFlashTimer*4, 1) < 0.5f) {

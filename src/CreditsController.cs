@@ -43,8 +43,6 @@ public class CreditsController : MonoBehaviour
 	{
 		GameplayStatistics.credits();
 		
-		GameController controller = GameController.getInstance();
-		
 		Camera.main.transform.position = GameController.camMenuPos;
 		Camera.main.transform.rotation = GameController.camMenuRot;
 		Camera.main.fieldOfView = GameController.camMenuFov;

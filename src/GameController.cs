@@ -103,8 +103,8 @@ public class GameController : MonoBehaviour {
 		Object[] planets = FindObjectsOfType(typeof(HomePlanet));
 		homePlanet = (HomePlanet)planets[0];
 
-		Object[] cloudsP = FindObjectsOfType(typeof(Clouds));
-		cloudsInstance = (Clouds)cloudsP[0];
+		Object[] clouds = FindObjectsOfType(typeof(Clouds));
+		cloudsInstance = (Clouds)clouds[0];
 		
 		blackHoles = new Array();
 		spaceObjects =  new Array();
@@ -112,7 +112,7 @@ public class GameController : MonoBehaviour {
 		currentDifficultyLevel = 0;
 		difficultyChangeTimer = 0;
 		
-		shieldIconInstance = (Transform)Instantiate(shieldIconPrefab, new Vector3(0.6f, 2, 0), Quaternion.Euler(0, 0, 0));
+		shieldIconInstance = (Transform)Instantiate(shieldIconPrefab, new Vector3(0.6f, 2, 0), Quaternion.identity);
 
 		startCameraTransition(CameraTransitionState.Intro);
 		
@@ -324,15 +324,14 @@ public class GameController : MonoBehaviour {
 		
 		nextEmit = UnityBuiltins.parseFloat(broken[it++]);
 		
-		int difficultyI = UnityBuiltins.parseInt(broken[it++]);
-		currentDifficultyLevel = difficultyI;
+		currentDifficultyLevel = UnityBuiltins.parseInt(broken[it++]);
 		
 		difficultyChangeTimer = UnityBuiltins.parseFloat(broken[it++]);
 		shieldTimer = UnityBuiltins.parseFloat(broken[it++]);
 		
 		int arrayLength = UnityBuiltins.parseInt(broken[it++]);
 		for (int i = 0; i <  arrayLength; i++) {
-			BlackHole recon = (BlackHole)Instantiate(blackHole, new Vector3(0, 0, 0), Quaternion.identity);
+			BlackHole recon = (BlackHole)Instantiate(blackHole, Vector3.zero, Quaternion.identity);
 			blackHoles.Add(recon);
 			recon.deserialise(broken[it++]);
 		}
@@ -400,15 +399,15 @@ public class GameController : MonoBehaviour {
 	/// </summary>
 	public SpaceObject instantiateSpaceObject(int objectType) {
 		if(objectType == SpaceObject.BASIC_ASTEROID)
-			return (SpaceObject)Instantiate(asteroid, new Vector3(0, 0, 0), Quaternion.identity);
+			return (SpaceObject)Instantiate(asteroid, Vector3.zero, Quaternion.identity);
 		if(objectType == SpaceObject.FIRE_ASTEROID)
-			return (SpaceObject)Instantiate(flamingAsteroid, new Vector3(0, 0, 0), Quaternion.identity);
+			return (SpaceObject)Instantiate(flamingAsteroid, Vector3.zero, Quaternion.identity);
 		if(objectType == SpaceObject.ICE_ASTEROID)
-			return (SpaceObject)Instantiate(iceAsteroid, new Vector3(0, 0, 0), Quaternion.identity);
+			return (SpaceObject)Instantiate(iceAsteroid, Vector3.zero, Quaternion.identity);
 		if(objectType == SpaceObject.EXPLOSIVE_BARREL)
-			return (SpaceObject)Instantiate(explosiveBarrel, new Vector3(0, 0, 0), Quaternion.identity);
+			return (SpaceObject)Instantiate(explosiveBarrel, Vector3.zero, Quaternion.identity);
 		if(objectType == SpaceObject.SHARD_ASTEROID)
-			return (SpaceObject)Instantiate(shardAsteroid, new Vector3(0, 0, 0), Quaternion.identity);
+			return (SpaceObject)Instantiate(shardAsteroid, Vector3.zero, Quaternion.identity);
 		return null;
 	}
 	
@@ -468,7 +467,7 @@ public class GameController : MonoBehaviour {
 		
 		// Example: survivalTime 80 gives base 2. With coefficient 1, emitRate = min(4, 6/3) = 2 s
 		// between spawns. With coefficient 0 it is 4 s, and with 10 it is 6/21 ≈ 0.29 s.
-		baseDifficulty = Mathf.Sqrt(survivalTime/(float)20);
+		baseDifficulty = Mathf.Sqrt(survivalTime/20);
 		float currentDifficulty = baseDifficulty * difficultyCoefficients[currentDifficultyLevel];
 		emitRate = Mathf.Min(4.0f, 6.0f / (1 + currentDifficulty));
 		
@@ -532,7 +531,7 @@ public class GameController : MonoBehaviour {
 			//shield up!
 			if(shieldTimer >= shieldRechargeTime) {
 				shieldTimer = 0;
-				Transform shield = (Transform)Instantiate(shieldPrefab, homePlanet.transform.position, Quaternion.Euler(90, 0, 0));
+				Instantiate(shieldPrefab, homePlanet.transform.position, Quaternion.Euler(90, 0, 0));
 				GameplayStatistics.shieldsUsed++;
 			}
 		} else {
@@ -726,16 +725,14 @@ public class GameController : MonoBehaviour {
 			loadingLabel.setupSkin();
 			
 			// Visible only while guiTransition is above 0.5. For example, 0.75 gives alpha 0.5.
-			float a = 2*guiTransition-1;
 			Color c = GUI.skin.label.normal.textColor;
-			c.a = a;
+			c.a = 2*guiTransition-1;
 			
 			GUI.skin.label.normal.textColor = c;
 			GUI.Label(loadingLabel.getRect(), "LOADING...");
 			
-			float b = 1;
 			Color d = GUI.skin.label.normal.textColor;
-			d.a = b;
+			d.a = 1;
 			// Restores full alpha on the shared skin for the other labels.
 			GUI.skin.label.normal.textColor = d;
 		}

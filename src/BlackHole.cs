@@ -56,7 +56,7 @@ public class BlackHole : MonoBehaviour
 	
 	public void deserialise (string s)
 	{
-		string[] parts = s.Split("|"[0]);
+		string[] parts = s.Split('|');
 		transform.position = Serialise.Vector3FromString(parts[0]);
 		transform.localScale = Vector3.one * float.Parse(parts[1]);
 		released = true;

@@ -120,10 +120,10 @@ public class GameplayStatistics
 	public static void deserialise (string s)
 	{
 		s = Serialise.dehash( s );
-		string[] vals = s.Split("@"[0]);
+		string[] vals = s.Split('@');
 		int version = int.Parse( vals[0] );
 
-		vals = vals[1].Split(","[0]);
+		vals = vals[1].Split(',');
 
 		// A version with no case leaves every statistic unchanged; a malformed string throws from
 		// Parse or indexing.

@@ -37,7 +37,7 @@ public class Serialise
 
 	public static Vector3 Vector3FromString (string s)
 	{
-		string[] parts = s.Split(","[0]);
+		string[] parts = s.Split(',');
 		return new Vector3( float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture) );
 	}
 }

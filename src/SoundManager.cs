@@ -14,47 +14,31 @@ public class SoundManager
 	private bool playVibrate = true;
 
 
-	private 
-	AudioListener listener;
+	private AudioListener listener;
 
 
-	private
-	Vector3 listenerPos;
+	private Vector3 listenerPos;
 	
-	private
-	AudioSource musicSource;
+	private AudioSource musicSource;
 
 	
 	/// <summary>
 	/// These index into audioClipPaths, so their order must match that array.
 	/// </summary>
-	public static
-	int MUSIC1 = 0;
-	public static
-	int MUSIC2 = 1;
-	public static
-	int EXPLOSION = 2;
-	public static
-	int SHIELD_ACTIVATE = 3;
-	public static
-	int SHIELD_HIT = 4;
-	public static
-	int BLACKHOLE = 5;
-	public static
-	int FREEZE = 6;
-	public static
-	int SHATTER = 7;
-	public static
-	int FIRE = 8;
-	public static
-	int NEGATIVE = 9;
-	public static
-	int HIGHSCORE = 10;
-	public static
-	int EXTINGUISH = 11;
+	public static int MUSIC1 = 0;
+	public static int MUSIC2 = 1;
+	public static int EXPLOSION = 2;
+	public static int SHIELD_ACTIVATE = 3;
+	public static int SHIELD_HIT = 4;
+	public static int BLACKHOLE = 5;
+	public static int FREEZE = 6;
+	public static int SHATTER = 7;
+	public static int FIRE = 8;
+	public static int NEGATIVE = 9;
+	public static int HIGHSCORE = 10;
+	public static int EXTINGUISH = 11;
 
-	private
-	string[] audioClipPaths =
+	private string[] audioClipPaths =
 	{	
 		"Music/warp",
 		"Music/luciano-etica",
@@ -94,7 +78,7 @@ public class SoundManager
 		if ( PlayerPrefs.HasKey("pref7") ) playVibrate = (PlayerPrefs.GetInt("pref7", 1) == 1);
 
 		loadAudioClips();
-		setupComponents(new Vector3(0, 0, 0));
+		setupComponents(Vector3.zero);
 
 	}
 
@@ -200,8 +184,7 @@ public class SoundManager
 		
 		if (!playSFX) return null;
 
-		AudioSource newSource ;
-		newSource = sourceObject.AddComponent("AudioSource") as AudioSource;
+		AudioSource newSource = sourceObject.AddComponent("AudioSource") as AudioSource;
 		newSource.clip = audioClips[index];
 		// E.g. 0.3 becomes 0.5, and 2.5 becomes 2.0.
 		newSource.pitch = Mathf.Clamp(pitch, 0.5f, 2.0f);

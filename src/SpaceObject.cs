@@ -16,21 +16,11 @@ public class SpaceObject : MonoBehaviour
 	
 	protected int meshId;
 
-	public 
-	static 
-	int BASIC_ASTEROID = 0;
-	public 
-	static 
-	int FIRE_ASTEROID = 1;
-	public 
-	static 
-	int ICE_ASTEROID = 2;
-	public 
-	static 
-	int SHARD_ASTEROID = 3;
-	public 
-	static 
-	int EXPLOSIVE_BARREL = 4;
+	public static int BASIC_ASTEROID = 0;
+	public static int FIRE_ASTEROID = 1;
+	public static int ICE_ASTEROID = 2;
+	public static int SHARD_ASTEROID = 3;
+	public static int EXPLOSIVE_BARREL = 4;
 	
 	public Transform prefabPlanetDestructionEffect;
 	
@@ -108,7 +98,7 @@ public class SpaceObject : MonoBehaviour
 	
 	public virtual void deserialise(string s){
 		
-		string[] parts = s.Split("|"[0]);
+		string[] parts = s.Split('|');
 		
 		setMesh( int.Parse(parts[0]) );
 		cachedRigidbody.rotation = Quaternion.Euler(Serialise.Vector3FromString( parts[1] ));
@@ -185,16 +175,16 @@ public class SpaceObject : MonoBehaviour
 
 			BlackHole blackHole = GameController.getInstance().blackHoles[i] as BlackHole;
 
-			Transform transform0 = blackHole.transform;
+			Transform blackHoleTransform = blackHole.transform;
 
-			float dist = (transform0.position - cachedTransform.position).magnitude;
+			float dist = (blackHoleTransform.position - cachedTransform.position).magnitude;
 
 			float effectDistance = blackHole.transform.localScale.x * 0.5f * BlackHole.blackHoleEffectRadiusCoefficient;
 
 			if (dist >= effectDistance)	continue;
 
 			// The 2 limits the pull: distance 0 gives strength/2, and distance 6 gives strength/8.
-			Vector3 v = blackHoleGravityStrength * (transform0.position - cachedTransform.position).normalized / (2 + dist) * Time.deltaTime;
+			Vector3 v = blackHoleGravityStrength * (blackHoleTransform.position - cachedTransform.position).normalized / (2 + dist) * Time.deltaTime;
 
 			// Any +x part is dropped, so a black hole never pushes an object toward +x.
 			v.x = Mathf.Min(v.x,0);
@@ -204,9 +194,7 @@ public class SpaceObject : MonoBehaviour
 	}
 
 	public virtual void instantiateParticleEffect ( Transform effectPrefab, Vector3 position, Quaternion rotation){
-		Transform emitter ;
-
-		emitter = Instantiate(effectPrefab, position, rotation) as Transform;
+		Instantiate(effectPrefab, position, rotation);
 	}
 
 	/// <summary>
